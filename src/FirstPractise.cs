@@ -56,6 +56,7 @@ namespace Typing_Pilot
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(441, 299);
+            this.KeyPreview = true;
             this.Name = "FirstPractise";
             this.Text = "FirstPractise";
             this.Load += new System.EventHandler(this.FirstPractise_Load);

@@ -315,10 +315,13 @@ namespace Typing_Pilot
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(596, 365);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.Name = "Keyboard2";
             this.Text = "Typing Pilot";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.Keyboard2_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FirstPractise_Paint);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FirstPractise_KeyDown);
             this.ResumeLayout(false);
         }
 
