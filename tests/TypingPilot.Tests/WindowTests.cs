@@ -104,6 +104,13 @@ namespace TypingPilot.Tests
             return mdi.MdiChildren.OfType<T>().Single();
         }
 
+        static Form Start(MainMdi mdi, string menu)
+        {
+            Form form = Open<Form>(mdi, menu);
+            Click(form, "Start");
+            return form;
+        }
+
         [Fact]
         public void MainWindowMenuOpensBothPracticeWindowsAsChildren()
         {
@@ -125,6 +132,8 @@ namespace TypingPilot.Tests
                 TextBox input = Field<TextBox>(drill, "txtInput");
                 char current = Field<char>(drill, "current");
                 Assert.Equal(current == ' ' ? "Type : SPACE" : "Type : " + char.ToUpper(current), Field<TextBox>(drill, "txtTarget").Text);
+                // Every home row key has its finger's dot, and only one dot shows.
+                Assert.Single(new[] { "dotL1", "dotL2", "dotL3", "dotL4", "dotL5", "dotR1", "dotR2", "dotR3", "dotR4", "dotR5" }.Where(d => Field<PictureBox>(drill, d).Visible));
 
                 Type(input, current.ToString());
                 Dictionary<char, Button> keys = Field<Dictionary<char, Button>>(drill, "keyButtons");
@@ -179,14 +188,13 @@ namespace TypingPilot.Tests
         }
 
         [Theory]
-        [InlineData(typeof(FirstPractise))]
-        [InlineData(typeof(Keyboard2))]
-        public void ClockReachingZeroEndsTheTest(Type window)
+        [InlineData("Key Drill")]
+        [InlineData("Word Test")]
+        public void ClockReachingZeroEndsTheTest(string menu)
         {
             using (MainMdi mdi = OpenMain())
             {
-                Form form = Open<Form>(mdi, window == typeof(FirstPractise) ? "Key Drill" : "Word Test");
-                Click(form, "Start");
+                Form form = Start(mdi, menu);
                 SetField(form, "timeLeft", 1);
                 DateTime until = DateTime.Now.AddSeconds(5);
                 while (Field<TextBox>(form, "txtInput").Enabled && DateTime.Now < until) Application.DoEvents();
@@ -214,14 +222,13 @@ namespace TypingPilot.Tests
         }
 
         [Theory]
-        [InlineData(typeof(FirstPractise))]
-        [InlineData(typeof(Keyboard2))]
-        public void EscAsksBeforeClosingAndTheBorderIsPainted(Type window)
+        [InlineData("Key Drill")]
+        [InlineData("Word Test")]
+        public void EscAsksBeforeClosingAndTheBorderIsPainted(string menu)
         {
             using (MainMdi mdi = OpenMain())
             {
-                Form form = Open<Form>(mdi, window == typeof(FirstPractise) ? "Key Drill" : "Word Test");
-                Click(form, "Start");
+                Form form = Start(mdi, menu);
                 TextBox input = Field<TextBox>(form, "txtInput");
 
                 using (Bitmap bmp = new Bitmap(100, 100))
@@ -244,14 +251,13 @@ namespace TypingPilot.Tests
         }
 
         [Theory]
-        [InlineData(typeof(FirstPractise))]
-        [InlineData(typeof(Keyboard2))]
-        public void ExportWritesTheResultToTheChosenFile(Type window)
+        [InlineData("Key Drill")]
+        [InlineData("Word Test")]
+        public void ExportWritesTheResultToTheChosenFile(string menu)
         {
             using (MainMdi mdi = OpenMain())
             {
-                Form form = Open<Form>(mdi, window == typeof(FirstPractise) ? "Key Drill" : "Word Test");
-                Click(form, "Start");
+                Form form = Start(mdi, menu);
                 Click(form, "Submit");
                 string path = Path.Combine(Dir, "chosen.txt");
                 // Mono's dialog opens in its last folder, or in the Desktop folder once that is gone,
