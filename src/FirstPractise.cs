@@ -101,11 +101,12 @@ namespace Typing_Pilot
 
         void BuildTop()
         {
-            cmbRow = new ComboBox { Location = new Point(20, 20), Width = 130 };
+            // Choose-only lists: Mono's editable list loses its choice on Esc.
+            cmbRow = new ComboBox { Location = new Point(20, 20), Width = 130, DropDownStyle = ComboBoxStyle.DropDownList };
             cmbRow.Items.AddRange(new object[] { "Top Row", "Home Row", "Bottom Row", "All Keys" });
             cmbRow.SelectedIndex = 1;
 
-            cmbTime = new ComboBox { Location = new Point(170, 20), Width = 80 };
+            cmbTime = new ComboBox { Location = new Point(170, 20), Width = 80, DropDownStyle = ComboBoxStyle.DropDownList };
             cmbTime.Items.AddRange(new object[] { "1", "5", "10", "20" });
             cmbTime.SelectedIndex = 1;
 

@@ -332,12 +332,13 @@ namespace Typing_Pilot
         /// </summary>
         void BuildTop()
         {
-            cmbRow = new ComboBox() { Location = new System.Drawing.Point(20, 20), Width = 130 };
+            // Choose-only lists: Mono's editable list loses its choice on Esc.
+            cmbRow = new ComboBox() { Location = new System.Drawing.Point(20, 20), Width = 130, DropDownStyle = ComboBoxStyle.DropDownList };
             cmbRow.Items.AddRange(new string[] { "Home", "Top", "Bottom", "Numeric","All" });
             // Index 1 is "Top", the row used until the learner picks another.
             cmbRow.SelectedIndex = 1;
 
-            cmbTime = new ComboBox() { Location = new System.Drawing.Point(170, 20), Width = 80 };
+            cmbTime = new ComboBox() { Location = new System.Drawing.Point(170, 20), Width = 80, DropDownStyle = ComboBoxStyle.DropDownList };
 
             // A result of 0 offers only the 1- and 5-minute durations and selects 5; any other
             // result offers up to 60 and selects 10.

@@ -70,8 +70,11 @@ namespace TypingPilot.Tests
             foreach (char ch in text) Send(c, WM_CHAR, ch);
         }
 
-        /// <summary>From a timer, clicks the button of the first modal window that shows it.</summary>
-        static void Answer(string button, Action<Form> before = null)
+        /// <summary>
+        /// From a timer, clicks the button of the first modal window that shows it, or of every one
+        /// until the timer is stopped.
+        /// </summary>
+        static Timer Answer(string button, Action<Form> before = null, bool every = false)
         {
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
@@ -80,13 +83,14 @@ namespace TypingPilot.Tests
                 {
                     Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Text == button && x.Visible);
                     if (b == null || !f.Modal) continue;
-                    timer.Stop();
+                    if (!every) timer.Stop();
                     if (before != null) before(f);
                     b.PerformClick();
                     return;
                 }
             };
             timer.Start();
+            return timer;
         }
 
         static MainMdi OpenMain(string name = "")
@@ -228,7 +232,19 @@ namespace TypingPilot.Tests
         {
             using (MainMdi mdi = OpenMain())
             {
-                Form form = Start(mdi, menu);
+                // Esc in the row list asks once, and after No the test still uses the chosen row.
+                Form form = Open<Form>(mdi, menu);
+                int asked = 0;
+                Timer no = Answer("No", box => asked++, every: true);
+                foreach (int msg in new[] { WM_KEYDOWN, WM_CHAR }) Send(Field<ComboBox>(form, "cmbRow"), msg, (int)Keys.Escape);
+                no.Stop();
+                Assert.Equal(1, asked);
+                Click(form, "Start");
+                if (form is Keyboard2)
+                    Assert.Contains(Field<string>(form, "currentWord"), Field<Dictionary<string, List<string>>>(form, "wordSets")["Top"]);
+                else
+                    Assert.Equal("asdfghjkl", form.GetType().GetMethod("KeySource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
+
                 TextBox input = Field<TextBox>(form, "txtInput");
 
                 using (Bitmap bmp = new Bitmap(100, 100))
