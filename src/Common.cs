@@ -82,8 +82,8 @@ namespace Typing_Pilot
             {
                 int formWidth = frm.Width;
                 int formHeight = frm.Height;
-                Pen aPen = new Pen(Color.FromArgb(0, 153, 153), 39);
-                e.Graphics.DrawRectangle(aPen, 0, 0, formWidth, formHeight);
+                using (Pen aPen = new Pen(Color.FromArgb(0, 153, 153), 39))
+                    e.Graphics.DrawRectangle(aPen, 0, 0, formWidth, formHeight);
             }
             catch
             { }

@@ -37,6 +37,7 @@ namespace Typing_Pilot
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing) timer.Dispose();
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -148,6 +149,7 @@ namespace Typing_Pilot
 
                     MessageBox.Show("File saved successfully!");
                 }
+                myDialog.Dispose();
             }
             catch (Exception ex)
             {
@@ -317,15 +319,17 @@ namespace Typing_Pilot
 
         void EndTest()
         {
+            // Submit outside a running test changes nothing.
+            if (!timer.Enabled) return;
             // Stops the clock first so no later tick reaches zero and calls EndTest a second time.
             timer.Stop();
 
             // cmbTime.Text must parse as a whole number here and in StartTest, or int.Parse
             // throws.
-            double min = int.Parse(cmbTime.Text);
-            // Divides by the chosen minutes, not the time actually used, so an early Submit still
-            // counts the full length. Five key presses make one word: 250 presses in a 5 minute
-            // test give 10 WPM.
+            double min = Math.Max(1, int.Parse(cmbTime.Text) * 60 - timeLeft) / 60.0;
+            // Divides by the minutes the clock has run, at least one second, so an early Submit is
+            // scored on the time used. Five key presses make one word: 250 presses in a full 5
+            // minute test give 10 WPM.
             int wpm = (int)(typed / 5.0 / min);
             // With no presses this reports 100 instead of dividing by zero. For example, 50
             // presses with 5 errors gives 90.
@@ -392,6 +396,7 @@ namespace Typing_Pilot
             {
                 btn.BackColor = SystemColors.Control;
                 t.Stop();
+                t.Dispose();
             };
             t.Start();
         }

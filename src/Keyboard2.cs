@@ -297,8 +297,9 @@ namespace Typing_Pilot
 
         protected override void Dispose(bool disposing)
         {
-            // Only the designer container is disposed here; controls added to Controls are
-            // disposed by the base form.
+            // The designer container and the countdown timer are disposed here; controls added to
+            // Controls are disposed by the base form.
+            if (disposing) timer.Dispose();
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -401,6 +402,7 @@ namespace Typing_Pilot
                     System.IO.File.WriteAllText(sf.FileName, "Typing Pilot \n Date & Time --> " + DateTime.Now.ToString() +"\n Result --> "+ lblResult.Text);
                     MessageBox.Show("File saved successfully!");
                 }
+                sf.Dispose();
 
             }
             catch (Exception ex)
@@ -700,6 +702,7 @@ namespace Typing_Pilot
                 {
                   keyButtons[pressed].BackColor = Color.White; // revert
                   t.Stop();
+                  t.Dispose();
                 };
                  t.Start();
             }
@@ -713,11 +716,13 @@ namespace Typing_Pilot
         /// </summary>
         void EndTest()
         {
+            // Submit outside a running test changes nothing and writes no history.
+            if (!timer.Enabled) return;
             timer.Stop();
-            // Rates divide by the selected duration in minutes, not by the time actually elapsed,
-            // so pressing Submit early still divides by the full period. Example: 5 minutes, 120
-            // words, 12 wrong gives gross 24.00, net 21.60 and accuracy 90.00%.
-            double r = int.Parse(cmbTime.Text);
+            // Rates divide by the minutes the clock has run, at least one second, so pressing
+            // Submit early is scored on the time used. Example: a full 5 minutes, 120 words, 12
+            // wrong gives gross 24.00, net 21.60 and accuracy 90.00%.
+            double r = Math.Max(1, int.Parse(cmbTime.Text) * 60 - timeLeft) / 60.0;
             double gross = totalWords / r;
             double net = (totalWords - wrongWords) / r;
             // With no words counted, accuracy is reported as 100 instead of dividing by zero.
@@ -759,6 +764,7 @@ namespace Typing_Pilot
             {
                 b.BackColor = SystemColors.Control; // revert
                 t.Stop();
+                t.Dispose();
             };
             t.Start();
         }

@@ -132,6 +132,7 @@ namespace TypingPilot.Tests
             using (MainMdi mdi = OpenMain())
             {
                 FirstPractise drill = Open<FirstPractise>(mdi, "Key Drill");
+                Type(Field<ComboBox>(drill, "cmbTime"), "x"); // the time list takes no typed text
                 Click(drill, "Start");
                 TextBox input = Field<TextBox>(drill, "txtInput");
                 char current = Field<char>(drill, "current");
@@ -144,9 +145,10 @@ namespace TypingPilot.Tests
                 Assert.Equal(Color.LightGreen, keys[current].BackColor);
                 Type(input, "1"); // digits are never a target
                 Assert.Equal(Color.Red, keys['1'].BackColor);
+                SetField(drill, "timeLeft", 288); // 12 seconds used: 2 presses are 2 WPM
                 Click(drill, "Submit");
 
-                Assert.Equal(" Typed Keys: 2 Errors: 1 WPM: 0 Accuracy: 50 %", Field<Label>(drill, "lblResult").Text);
+                Assert.Equal(" Typed Keys: 2 Errors: 1 WPM: 2 Accuracy: 50 %", Field<Label>(drill, "lblResult").Text);
                 Assert.False(input.Enabled);
             }
         }
@@ -157,6 +159,7 @@ namespace TypingPilot.Tests
             using (MainMdi mdi = OpenMain("Ann"))
             {
                 Keyboard2 test = Open<Keyboard2>(mdi, "Word Test");
+                Type(Field<ComboBox>(test, "cmbTime"), "x");
                 Click(test, "Start");
                 TextBox input = Field<TextBox>(test, "txtInput");
                 string word = Field<string>(test, "currentWord");
@@ -169,9 +172,10 @@ namespace TypingPilot.Tests
                 Type(input, "x");
                 Assert.Equal(Color.Red, keys['x'].BackColor);
                 Type(input, " ");
+                SetField(test, "timeLeft", 240); // one minute used
                 Click(test, "Submit");
 
-                Assert.Equal("Total Words: 2 | Wrong Words: 1 | Gross WPM: 0.40 | Net WPM: 0.20 | Accuracy: 50.00%", Field<Label>(test, "lblResult").Text);
+                Assert.Equal("Total Words: 2 | Wrong Words: 1 | Gross WPM: 2.00 | Net WPM: 1.00 | Accuracy: 50.00%", Field<Label>(test, "lblResult").Text);
                 Assert.False(input.Enabled);
                 string history = Common.getHistory("AnnKB2.txt");
                 Assert.StartsWith("Top | Total Words: 2 | Wrong Words: 1", history);
