@@ -321,8 +321,8 @@ namespace Typing_Pilot
             this.Text = "Typing Pilot";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.Keyboard2_Load);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FirstPractise_Paint);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FirstPractise_KeyDown);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Keyboard2_Paint);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Keyboard2_KeyDown);
             this.ResumeLayout(false);
         }
 
@@ -796,7 +796,7 @@ namespace Typing_Pilot
         #region COMMONEVENTS
 
 
-        private void FirstPractise_KeyDown(object sender, KeyEventArgs e)
+        private void Keyboard2_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
@@ -821,7 +821,7 @@ namespace Typing_Pilot
             }
         }
 
-        private void FirstPractise_Paint(object sender, PaintEventArgs e)
+        private void Keyboard2_Paint(object sender, PaintEventArgs e)
         {
             Com.DesignBorder(this, e);
         }
