@@ -722,9 +722,9 @@ namespace Typing_Pilot
             // Rates divide by the minutes the clock has run, at least one second, so pressing
             // Submit early is scored on the time used. Example: a full 5 minutes, 120 words, 12
             // wrong gives gross 24.00, net 21.60 and accuracy 90.00%.
-            double r = Math.Max(1, int.Parse(cmbTime.Text) * 60 - timeLeft) / 60.0;
-            double gross = totalWords / r;
-            double net = (totalWords - wrongWords) / r;
+            double minutes = Math.Max(1, int.Parse(cmbTime.Text) * 60 - timeLeft) / 60.0;
+            double gross = totalWords / minutes;
+            double net = (totalWords - wrongWords) / minutes;
             // With no words counted, accuracy is reported as 100 instead of dividing by zero.
             double acc = totalWords == 0 ? 100 : (double)(totalWords - wrongWords) / totalWords * 100;
 
