@@ -93,7 +93,7 @@ namespace Typing_Pilot
             {
                 timeLeft--;
                 int min = timeLeft / 60, sec = timeLeft % 60;
-                lblTime.Text = min + " : " + sec.ToString("");
+                lblTime.Text = min + " : " + sec.ToString();
                 // Less-or-equal rather than equality, so a count that passes zero still ends the
                 // test.
                 if (timeLeft <= 0) EndTest();
